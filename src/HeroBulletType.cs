@@ -1,0 +1,9 @@
+public enum HeroBulletType
+{
+    N,
+    M,
+    S,
+    L,
+    F,
+    R,
+}

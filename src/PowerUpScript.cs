@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PowerUpScript : MonoBehaviour
+{
+    public HeroBulletType bulletType;
+}
