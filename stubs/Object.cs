@@ -27,7 +27,7 @@ namespace UnityEngine
             copy.name = original.name + "(Clone)";
             foreach (Object item in copies.Values)
             {
-                for (System.Type type = item.GetType(); type != typeof(Component); type = type.BaseType)
+                for (System.Type type = item.GetType(); item is Component && type != typeof(Component); type = type.BaseType)
                 {
                     foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
