@@ -32,16 +32,10 @@ namespace UnityEngine
         public static void Step()
         {
             foreach (MonoBehaviour behaviour in Behaviours())
-            {
-                if (!behaviour.started && behaviour.enabled)
-                {
-                    behaviour.started = true;
-                    Send(behaviour, "Start");
-                }
-            }
-            SendToStarted("FixedUpdate");
+                Wake(behaviour);
+            SendToAll("FixedUpdate");
             Physics();
-            SendToStarted("Update");
+            SendToAll("Update");
             foreach (MonoBehaviour behaviour in Behaviours())
             {
                 foreach (MonoBehaviour.Routine routine in behaviour.routines.ToArray())
@@ -74,11 +68,22 @@ namespace UnityEngine
             return behaviours;
         }
 
-        static void SendToStarted(string message)
+        // Start comes before any other message that a behaviour gets.
+        static bool Wake(MonoBehaviour behaviour)
+        {
+            if (!behaviour.started && behaviour.enabled)
+            {
+                behaviour.started = true;
+                Send(behaviour, "Start");
+            }
+            return behaviour.started;
+        }
+
+        static void SendToAll(string message)
         {
             foreach (MonoBehaviour behaviour in Behaviours())
             {
-                if (behaviour.started && behaviour.enabled && !behaviour.destroying && !behaviour.gameObject.destroying)
+                if (behaviour.enabled && !behaviour.destroying && !behaviour.gameObject.destroying && Wake(behaviour))
                     Send(behaviour, message);
             }
         }
@@ -108,8 +113,8 @@ namespace UnityEngine
                 return;
             foreach (Component component in gameObject.components.ToArray())
             {
-                if (component is MonoBehaviour && !component.destroying)
-                    Send(component, message, argument);
+                if (component is MonoBehaviour behaviour && !behaviour.destroying && Wake(behaviour))
+                    Send(behaviour, message, argument);
             }
         }
 

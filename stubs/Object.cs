@@ -61,6 +61,18 @@ namespace UnityEngine
             return copy;
         }
 
+        public static T[] FindObjectsOfType<T>() where T : Component
+        {
+            List<T> found = new List<T>();
+            foreach (GameObject gameObject in Engine.scene)
+            {
+                T component = gameObject.GetComponent<T>();
+                if (component != null && gameObject.activeInHierarchy)
+                    found.Add(component);
+            }
+            return found.ToArray();
+        }
+
         // Destroyed at the end of the frame: a GameObject with its children, or a component.
         public static void Destroy(Object obj)
         {
