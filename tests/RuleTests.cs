@@ -50,6 +50,7 @@ public class RuleTests : Play
     [Fact]
     public void CameraNeverScrollsBackAndStopsInTheBossFight()
     {
+        NoRunners();
         Frames(60);
         Hold("right", 150);
         Hold("", 2);
@@ -58,7 +59,7 @@ public class RuleTests : Play
         Hold("left", 50);
         Assert.Equal(x, Camera.main.transform.position.x);
         Common.IsBoss = true;
-        Hold("right", 50);
+        Hold("right", 100);
         Assert.Equal(x, Camera.main.transform.position.x);
     }
 
