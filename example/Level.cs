@@ -59,9 +59,7 @@ public static class Level
         GameObject platform = Make("GroundMoveDown", 3.5f, -0.7f, null, "GroundMoveDown");
         Box(platform, 3f, 0.2f, false);
 
-        GameObject powerUp = Make("PowerUp", 7f, -1.1f);
-        powerUp.AddComponent<PowerUpScript>().bulletType = HeroBulletType.M;
-        Box(powerUp, 0.6f, 0.6f, true);
+        PowerUpBox(7f, HeroBulletType.M);
 
         Enemy("Soldier", 10f, NonMoveScript.NonMoveType.Solider, 1);
 
@@ -92,6 +90,7 @@ public static class Level
         Enemy("NonMoveTank", 27f, NonMoveScript.NonMoveType.Tank, 3);
         Box(Make("Down", 30.5f, -2.8f), 1f, 0.5f, true);
         Ground("Ground", 31f, 60f, "Ground");
+        PowerUpBox(33f, HeroBulletType.L);
 
         GameObject target = Make("Target", 36f, -1.1f, null, "Enemy");
         HitScript hitScript = target.AddComponent<HitScript>();
@@ -100,6 +99,8 @@ public static class Level
         target.AddComponent<EnemyScript>().isActive = true;
         target.AddComponent<AudioSource>();
         Box(target, 0.6f, 1f, true);
+
+        PowerUpBox(38f, HeroBulletType.F);
 
         GameObject gateGO = Make("Gate", 43f, -1.1f);
         GateEnemyScript gate = gateGO.AddComponent<GateEnemyScript>();
@@ -221,6 +222,13 @@ public static class Level
         Body(bullet, 0f);
         Box(bullet, 0.1f, 0.1f, true);
         return bullet;
+    }
+
+    static void PowerUpBox(float x, HeroBulletType bulletType)
+    {
+        GameObject powerUp = Make("PowerUp", x, -1.1f);
+        powerUp.AddComponent<PowerUpScript>().bulletType = bulletType;
+        Box(powerUp, 0.6f, 0.6f, true);
     }
 
     static void Spiner(Transform heroTransform, float x, bool isHide)

@@ -94,11 +94,13 @@ public class JobTests : Play
     {
         Frames(60);
         Teleport(5f);
+        GameObject box = GameObject.Find("PowerUp");
         Hold("fire", 20);
-        Assert.Null(GameObject.Find("PowerUp"));
+        Assert.False(box);
+        Assert.Equal(3, Count("PowerUp"));
         Hold("right", 60);
         Assert.Equal(HeroBulletType.M, hero.BulletType);
-        Assert.Equal(0, Count("PowerUp"));
+        Assert.Equal(2, Count("PowerUp"));
 
         Teleport(12f);
         Hold("up fire", 60);
