@@ -146,9 +146,11 @@ public static class Level
         Resources.Register("Prefab/HeroBulletF", bulletF);
         GameObject bulletL = Make("HeroBulletLGroup", 0f, 0f);
         for (int i = -1; i <= 1; i++)
-            Bullet("HeroBulletL").transform.parent = bulletL.transform;
-        for (int i = 0; i < 3; i++)
-            bulletL.transform.GetChild(i).localPosition = new Vector3(0.2f * (i - 1), 0f, 0f);
+        {
+            Transform bullet = Bullet("HeroBulletL").transform;
+            bullet.parent = bulletL.transform;
+            bullet.localPosition = new Vector3(0.2f * i, 0f, 0f);
+        }
         Resources.Register("Prefab/HeroBulletLGroup", bulletL);
 
         GameObject enemyBullet = Make("EnemyBulletN", 0f, 0f);

@@ -56,11 +56,8 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        public string lastTrigger;
-
         public void SetTrigger(string name)
         {
-            lastTrigger = name;
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
