@@ -639,7 +639,7 @@ public class HeroScript : MonoBehaviour
         }
         else if (directory == Directory.UpLeft)
         {
-            angle = 120;
+            angle = 150;
         }
         else if (directory == Directory.Left)
         {
@@ -655,7 +655,7 @@ public class HeroScript : MonoBehaviour
         }
         else if (directory == Directory.DownLeft)
         {
-            angle = -125;
+            angle = -135;
         }
         else if (directory == Directory.Down && !isGround)
         {

@@ -99,6 +99,7 @@ public class HeroTopBodyScript : MonoBehaviour
         {
             return;
         }
+        lastAnimation = HeroTopAnimatorType.LookUp2;
         topAnimator.SetTrigger(HeroTopAnimatorDefineWithType(HeroTopAnimatorType.LookUp2).parameter);
     }
 
@@ -110,6 +111,7 @@ public class HeroTopBodyScript : MonoBehaviour
         {
             return;
         }
+        lastAnimation = HeroTopAnimatorType.LookDown1;
         topAnimator.SetTrigger(HeroTopAnimatorDefineWithType(HeroTopAnimatorType.LookDown1).parameter);
     }
 
@@ -121,6 +123,7 @@ public class HeroTopBodyScript : MonoBehaviour
         {
             return;
         }
+        lastAnimation = HeroTopAnimatorType.LookDown2;
         topAnimator.SetTrigger(HeroTopAnimatorDefineWithType(HeroTopAnimatorType.LookDown2).parameter);
     }
 

@@ -87,6 +87,27 @@ public class JobTests : Play
         Assert.True(Made("BulletExplosive") >= 1);
         Hold("", 20);
         Assert.Equal(0, Count("BulletExplosive"));
+        Assert.Equal(Mirror(FiredSpeed("up right fire")), FiredSpeed("up left fire"));
+        Assert.Equal(Mirror(FiredSpeed("down right fire")), FiredSpeed("down left fire"));
+    }
+
+    // The speed of the first shot fired with the keys, rounded.
+    Vector2 FiredSpeed(string keys)
+    {
+        HeroBulletScript[] bullets;
+        do
+        {
+            Hold(keys, 1);
+            bullets = Object.FindObjectsOfType<HeroBulletScript>();
+        } while (bullets.Length == 0);
+        Vector2 speed = bullets[0].GetComponent<Rigidbody2D>().velocity;
+        Hold("", 100);
+        return new Vector2((float)System.Math.Round(speed.x, 3), (float)System.Math.Round(speed.y, 3));
+    }
+
+    static Vector2 Mirror(Vector2 speed)
+    {
+        return new Vector2(-speed.x, speed.y);
     }
 
     [Fact]
