@@ -87,11 +87,13 @@ public class JobTests : Play
         Assert.True(Made("BulletExplosive") >= 1);
         Hold("", 20);
         Assert.Equal(0, Count("BulletExplosive"));
-        Assert.Equal(Mirror(FiredSpeed("up right fire")), FiredSpeed("up left fire"));
-        Assert.Equal(Mirror(FiredSpeed("down right fire")), FiredSpeed("down left fire"));
+        Vector2 right = FiredSpeed("up right fire");
+        Assert.Equal(new Vector2(-right.x, right.y), FiredSpeed("up left fire"));
+        right = FiredSpeed("down right fire");
+        Assert.Equal(new Vector2(-right.x, right.y), FiredSpeed("down left fire"));
     }
 
-    // The speed of the first shot fired with the keys, rounded.
+    // The speed of the first shot fired with the keys.
     Vector2 FiredSpeed(string keys)
     {
         HeroBulletScript[] bullets;
@@ -102,12 +104,7 @@ public class JobTests : Play
         } while (bullets.Length == 0);
         Vector2 speed = bullets[0].GetComponent<Rigidbody2D>().velocity;
         Hold("", 100);
-        return new Vector2((float)System.Math.Round(speed.x, 3), (float)System.Math.Round(speed.y, 3));
-    }
-
-    static Vector2 Mirror(Vector2 speed)
-    {
-        return new Vector2(-speed.x, speed.y);
+        return speed;
     }
 
     [Fact]
