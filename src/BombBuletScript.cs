@@ -35,7 +35,7 @@ public class BombBuletScript : MonoBehaviour {
 		}
 	void BulletEx()
 	{
-		GameObject explosive = (GameObject)Instantiate(Resources.Load<GameObject>("Prefab/Explosive"));
+		GameObject explosive = Instantiate(Resources.Load<GameObject>("Prefab/Explosive"));
 		explosive.transform.position = transform.position;
 		{
 				Destroy(this.gameObject);

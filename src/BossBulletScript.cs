@@ -24,7 +24,7 @@ public class BossBulletScript : MonoBehaviour {
 
     void Explosive()
     {
-        GameObject explosive = (GameObject)Instantiate(Resources.Load<GameObject>("Prefab/Explosive"));
+        GameObject explosive = Instantiate(Resources.Load<GameObject>("Prefab/Explosive"));
         Vector3 pos = transform.position;
         pos.z = -4f;
         explosive.transform.position = pos;

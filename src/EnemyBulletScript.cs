@@ -42,7 +42,7 @@ public class EnemyBulletScript : MonoBehaviour {
 	}
 	void BulletEx()
 	{
-		GameObject bulletEx = (GameObject)Instantiate(Resources.Load<GameObject>("Prefab/BulletExplosive"));
+		GameObject bulletEx = Instantiate(Resources.Load<GameObject>("Prefab/BulletExplosive"));
 		bulletEx.transform.position = transform.position;
 		Destroy(this.gameObject);
 	}

@@ -41,7 +41,7 @@ public class GateEnemyScript : MonoBehaviour {
         if (!HeroInfo.IsGameFinish)
         {
             int index = Random.Range(0, enemyClones.Length);
-            GameObject go = (GameObject)Instantiate(enemyClones[index]);
+            GameObject go = Instantiate(enemyClones[index]);
             go.transform.parent = enemyGroup;
             bool isMoveRight = transform.position.x < heroTranform.position.x ? true : false;
             Vector3 pos = transform.position;

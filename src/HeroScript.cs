@@ -527,7 +527,7 @@ public class HeroScript : MonoBehaviour
             if (!bottomBodyScript.isWater)
             {
                 GameObject waterAnimationPrefab = Resources.Load<GameObject>("Prefab/WaterAnimation");
-                GameObject waterAnimation = Instantiate(waterAnimationPrefab) as GameObject;
+                GameObject waterAnimation = Instantiate(waterAnimationPrefab);
                 Vector3 position = transform.position;
                 position.y -= 0.8f;
                 waterAnimation.transform.position = position;
@@ -700,7 +700,7 @@ public class HeroScript : MonoBehaviour
 
     private void BeginBullet(float delay, GameObject bulletClone, Vector2 speed, float angle = 0)
     {
-        GameObject bulletInsObject = Instantiate(bulletClone) as GameObject;
+        GameObject bulletInsObject = Instantiate(bulletClone);
         listBullets.Add(bulletInsObject);
         Vector3 target = gunTransform.transform.position;
         if (!isGround)

@@ -40,7 +40,7 @@ public class HitScript : MonoBehaviour {
 	IEnumerator Explosive(float delay, Vector3 position)
 	{
 		yield return new WaitForSeconds(delay);
-		GameObject go =  (GameObject)Instantiate(Resources.Load<GameObject>("Prefab/Explosive"));
+		GameObject go = Instantiate(Resources.Load<GameObject>("Prefab/Explosive"));
 		position.z = -4;
 		go.transform.position = position;
 	}

@@ -58,7 +58,7 @@ public class NonMoveScript : MonoBehaviour {
 	}
 	void BeginBullet(GameObject bulletClone, Vector2 speed)
 	{
-		GameObject bullet = (GameObject)Instantiate(bulletClone);
+		GameObject bullet = Instantiate(bulletClone);
 		Vector3 pos = new Vector2(-0.523f, 0.16f);
 		pos += transform.position;
         pos.z = -3.5f;
@@ -91,7 +91,7 @@ public class NonMoveScript : MonoBehaviour {
 		GetComponent<Rigidbody2D>().velocity = velocity;
 		Destroy(GetComponent<BoxCollider2D>());
 		yield return new WaitForSeconds(delay);
-		GameObject go = (GameObject)Instantiate(Resources.Load<GameObject>("Prefab/Explosive"));
+		GameObject go = Instantiate(Resources.Load<GameObject>("Prefab/Explosive"));
 		go.transform.position = transform.position;
 		Destroy(this.gameObject);
 	}

@@ -124,7 +124,7 @@ public class RunScript : MonoBehaviour {
 		Destroy(GetComponent<BoxCollider2D>());
 		Destroy(GetComponent<PolygonCollider2D>());
 		yield return new WaitForSeconds(delay);
-		GameObject go = (GameObject)Instantiate(Resources.Load<GameObject>("Prefab/Explosive"));
+		GameObject go = Instantiate(Resources.Load<GameObject>("Prefab/Explosive"));
 		go.transform.position = transform.position;
 		Destroy(this.gameObject);
 	}

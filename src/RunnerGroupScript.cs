@@ -35,7 +35,7 @@ public class RunnerGroupScript : MonoBehaviour {
 			x = Camera.main.transform.position.x - (Common.ScreenSize.x + 0.5f);
 		}
 		float y = CameraScript.GetPositionY(x);
-		GameObject go = (GameObject)Instantiate(Resources.Load<GameObject>("Prefab/EnemyRun"));
+		GameObject go = Instantiate(Resources.Load<GameObject>("Prefab/EnemyRun"));
 		Vector3 newPos;
 		newPos.y = y - 0.23f;
 		newPos.x = x;
