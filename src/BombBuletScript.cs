@@ -37,9 +37,6 @@ public class BombBuletScript : MonoBehaviour {
 	{
 		GameObject explosive = Instantiate(Resources.Load<GameObject>("Prefab/Explosive"));
 		explosive.transform.position = transform.position;
-		{
-				Destroy(this.gameObject);
-				
-		}
+		Destroy(this.gameObject);
 	}
 }

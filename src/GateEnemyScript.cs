@@ -27,7 +27,7 @@ public class GateEnemyScript : MonoBehaviour {
         if(transform.position.x < Camera.main.transform.position.x - Common.ScreenSize.x - 2)
         {
             Destroy(this.gameObject);
-        };
+        }
 	}
 	public void Active()
 	{

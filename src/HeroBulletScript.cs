@@ -70,8 +70,7 @@ public class HeroBulletScript : MonoBehaviour {
 
 	private void BulletEx()
 	{
-		GameObject loadBom = Resources.Load<GameObject>("Prefab/BulletExplosive");
-		GameObject go = Instantiate(loadBom);
+		GameObject go = Instantiate(Resources.Load<GameObject>("Prefab/BulletExplosive"));
 		go.transform.position = transform.position;
 		Destroy (gameObject);
 	}

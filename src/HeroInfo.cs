@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Linq.Expressions;
 
 public static class HeroInfo
 {

@@ -702,7 +702,7 @@ public class HeroScript : MonoBehaviour
     {
         GameObject bulletInsObject = Instantiate(bulletClone);
         listBullets.Add(bulletInsObject);
-        Vector3 target = gunTransform.transform.position;
+        Vector3 target = gunTransform.position;
         if (!isGround)
         {
             target = transform.position;
@@ -720,7 +720,7 @@ public class HeroScript : MonoBehaviour
             for (int i = bulletInsObject.transform.childCount - 1; i >= 0; i--)
             {
                 bulletInsObject.transform.GetChild(i).GetComponent<HeroBulletScript>().StartFly(speed);
-                bulletInsObject.transform.GetChild(i).transform.parent = bulletInsObject.transform.parent;
+                bulletInsObject.transform.GetChild(i).parent = bulletInsObject.transform.parent;
             }
         }
     }

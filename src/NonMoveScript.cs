@@ -41,7 +41,7 @@ public class NonMoveScript : MonoBehaviour {
         if(transform.position.x < Camera.main.transform.position.x - Common.ScreenSize.x - 2)
         {
             Destroy(this.gameObject);
-        };
+        }
     }
 	public void Active()
 	{
@@ -63,18 +63,16 @@ public class NonMoveScript : MonoBehaviour {
 		pos += transform.position;
         pos.z = -3.5f;
         bullet.transform.position = pos;
+		EnemyBulletScript ene = bullet.GetComponent<EnemyBulletScript>();
+		if(ene)
 		{
-			EnemyBulletScript ene = bullet.GetComponent<EnemyBulletScript>();
-			if(ene)
+			ene.StartFly(speed);
+		}
+		else
+		{
+			for (int i = 0; i < bullet.transform.childCount; i++)
 			{
-				ene.StartFly(speed);
-			}
-			else
-			{
-				for (int i = 0; i < bullet.transform.childCount; i++)
-				{
-					bullet.transform.GetChild(i).GetComponent<HeroBulletScript>().StartFly(speed);
-				}
+				bullet.transform.GetChild(i).GetComponent<HeroBulletScript>().StartFly(speed);
 			}
 		}
 	}

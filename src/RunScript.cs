@@ -28,11 +28,11 @@ public class RunScript : MonoBehaviour {
         if (posx < Camera.main.transform.position.x - Common.ScreenSize.x - 4)
         {
             Destroy(this.gameObject);
-        };
+        }
         if (posx > Camera.main.transform.position.x + Common.ScreenSize.x + 4)
         {
             Destroy(this.gameObject);
-        };
+        }
     }
 
 	void OnTriggerEnter2D(Collider2D coll) {
