@@ -99,10 +99,10 @@ public class BossScript : MonoBehaviour {
             Vector3 pos = gunGo.transform.position;
             pos.z = -3.5f;
             bullet.transform.position = pos;
-            Vector3 euler3 = (heroTransform.position - gunGo.transform.position);
-            float euler = Mathf.Atan2(euler3.y, euler3.x)*Mathf.Rad2Deg;
+            Vector3 direction = heroTransform.position - gunGo.transform.position;
+            float angle = Mathf.Atan2(direction.y, direction.x)*Mathf.Rad2Deg;
             EnemyBulletScript ene = bullet.GetComponent<EnemyBulletScript>();
-            ene.StartFly(Common.RotateDegrees(speed, euler));
+            ene.StartFly(Common.RotateDegrees(speed, angle));
             
         }
     }

@@ -12,12 +12,12 @@ public class EnemyBulletScript : MonoBehaviour {
 	void FixedUpdate () 
 	{
 		Vector2  	screenSize = Common.ScreenSize;
-		Vector2		heroPosition = transform.position;
+		Vector2		bulletPosition = transform.position;
 		Vector2		cameraPosition = Camera.main.transform.position;
-		if(heroPosition.x < cameraPosition.x - screenSize.x
-		   || heroPosition.x > cameraPosition.x + screenSize.x
-		   || heroPosition.y < cameraPosition.y - screenSize.y
-		   || heroPosition.y > cameraPosition.y + screenSize.y)
+		if(bulletPosition.x < cameraPosition.x - screenSize.x
+		   || bulletPosition.x > cameraPosition.x + screenSize.x
+		   || bulletPosition.y < cameraPosition.y - screenSize.y
+		   || bulletPosition.y > cameraPosition.y + screenSize.y)
 		{
 			Destroy(this.gameObject);
 		}

@@ -21,7 +21,7 @@ public class HeroBottomBodyScript : MonoBehaviour
         
         GetComponent<SpriteRenderer>().enabled = true;
 
-        animator.SetTrigger(HeroTopAnimatorDefineWithType(HeroBottomAnimatorType.Ide).parameter);
+        animator.SetTrigger(HeroBottomAnimatorDefineWithType(HeroBottomAnimatorType.Ide).parameter);
     }
 
     public void Run()
@@ -29,7 +29,7 @@ public class HeroBottomBodyScript : MonoBehaviour
         if(isWater || IsAnimatorStages(new HeroBottomAnimatorType[] { HeroBottomAnimatorType.Run }))
             return;
 
-        animator.SetTrigger(HeroTopAnimatorDefineWithType(HeroBottomAnimatorType.Run).parameter);
+        animator.SetTrigger(HeroBottomAnimatorDefineWithType(HeroBottomAnimatorType.Run).parameter);
     }
 
     public void Lie()
@@ -37,7 +37,7 @@ public class HeroBottomBodyScript : MonoBehaviour
         if(isWater || IsAnimatorStages(new HeroBottomAnimatorType[] { HeroBottomAnimatorType.Lie }))
             return;
 
-        animator.SetTrigger(HeroTopAnimatorDefineWithType(HeroBottomAnimatorType.Lie).parameter);
+        animator.SetTrigger(HeroBottomAnimatorDefineWithType(HeroBottomAnimatorType.Lie).parameter);
     }
 
     public void Water()
@@ -45,7 +45,7 @@ public class HeroBottomBodyScript : MonoBehaviour
         if(IsAnimatorStages(new HeroBottomAnimatorType[] { HeroBottomAnimatorType.Water }))
             return;
         
-        animator.SetTrigger(HeroTopAnimatorDefineWithType(HeroBottomAnimatorType.Water).parameter);
+        animator.SetTrigger(HeroBottomAnimatorDefineWithType(HeroBottomAnimatorType.Water).parameter);
     }
 
     public void ShowSpriteRenderer(bool show)
@@ -62,7 +62,7 @@ public class HeroBottomBodyScript : MonoBehaviour
     {
         for (int i = 0; i < types.Length; i++)
         {
-            HeroBottomAnimatorDefine define = HeroTopAnimatorDefineWithType(types[i]);
+            HeroBottomAnimatorDefine define = HeroBottomAnimatorDefineWithType(types[i]);
             if (IsAnimatorStage(define.name))
                 return true;
         }
@@ -91,7 +91,7 @@ public class HeroBottomBodyScript : MonoBehaviour
         }
     }
 
-    private static HeroBottomAnimatorDefine HeroTopAnimatorDefineWithType(HeroBottomAnimatorType type)
+    private static HeroBottomAnimatorDefine HeroBottomAnimatorDefineWithType(HeroBottomAnimatorType type)
     {
         switch (type)
         {

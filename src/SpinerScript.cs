@@ -184,13 +184,13 @@ public class SpinerScript : MonoBehaviour
     {
         yield return new WaitForSeconds(delay);
         isMoveHide = !isMoveHide;
-        float delay1 = 3;
+        float nextDelay = 3;
         if(isActive)
         {
             if(isMoveHide)
             {
                 animator.SetTrigger("hide");
-                delay1 = 2f;
+                nextDelay = 2f;
             }
             else
             {
@@ -199,7 +199,7 @@ public class SpinerScript : MonoBehaviour
             }
         }
         
-        StartCoroutine(ChangeState(delay1));
+        StartCoroutine(ChangeState(nextDelay));
     }
 
     IEnumerator HideFire(float delay)
